@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
+using System.IO;
 using TFS_Admin_Tools_Front.Models;
 using WorkItems_Templates_Manager;
 
@@ -131,7 +132,7 @@ namespace TFS_Admin_Tools_Front.ViewModels
         {
             if (isLocalPath)
             {
-                CmdOutput = Manager.DownloadGlobalList();
+                CmdOutput = Manager.UploadGlobalList();
             }
         }
 
@@ -210,9 +211,25 @@ namespace TFS_Admin_Tools_Front.ViewModels
             }
         }
 
+        /// <summary>
+        /// Shows only the projects whose name contains SearchProject; the checks made so far are
+        /// handed to the manager first, so they are kept.
+        /// </summary>
         internal void SerchProject()
         {
-            
+            UpdateWorkItemList();
+            ProjectList.Clear();
+            foreach (var item in Manager.projectList)
+            {
+                if (item.ProjectName.Contains(SearchProject ?? ""))
+                    ProjectList.Add(new ProjectTemplateListViewModel(item));
+            }
+        }
+
+        internal void ClearSearch()
+        {
+            SearchProject = "";
+            SerchProject();
         }
 
         /// <summary>
@@ -236,7 +253,7 @@ namespace TFS_Admin_Tools_Front.ViewModels
 
         private bool FolderExsist()
         {
-            return true;
+            return Directory.Exists(LocalPath);
         }
 
         public void SelectAllProject(bool allSelected)
@@ -257,7 +274,7 @@ namespace TFS_Admin_Tools_Front.ViewModels
 
         private bool CheckTarget()
         {
-            return true;
+            return IsTarget;
         }
     }
 }

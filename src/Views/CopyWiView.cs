@@ -22,15 +22,14 @@ namespace TFS_Admin_Tools_Front.Views
         #region buttons
 
         /// <summary>
-        /// DataContextChanged fires only when the box's data context changes, not on each edit of
-        /// the text, so a typed address keeps its earlier checked state until the context changes.
+        /// Each edit of an address drops its earlier checked state until it is checked again.
         /// </summary>
-        private void SourceUrl_Changed(object sender, DependencyPropertyChangedEventArgs e)
+        private void SourceUrl_Changed(object sender, TextChangedEventArgs e)
         {
             WIVM.IsSourceGoodUrl = false;
         }
 
-        private void TargetUrl_Changed(object sender, DependencyPropertyChangedEventArgs e)
+        private void TargetUrl_Changed(object sender, TextChangedEventArgs e)
         {
             WIVM.IsTargetGoodUrl = false;
         }
@@ -47,13 +46,13 @@ namespace TFS_Admin_Tools_Front.Views
 
         /// <summary>
         /// SelectedItem is null when the selection is cleared, for example when the bound list is
-        /// replaced, and ToString on it then throws; the same holds for the other combo box
-        /// handlers below.
+        /// replaced; a null selection is in no list, so it resets the flag, here and in the other
+        /// combo box handlers below.
         /// </summary>
         private void GetProjectSourceList(object sender, SelectionChangedEventArgs e)
         {
             var co = (ComboBox)sender;
-            var s = co.SelectedItem.ToString();
+            var s = co.SelectedItem?.ToString();
             // Marks the collection selected only when the chosen text is in the current list, so a
             // stale entry from an earlier list resets the flag instead of loading projects.
             if (WIVM.SourceCollectionList.Contains(s))
@@ -68,7 +67,7 @@ namespace TFS_Admin_Tools_Front.Views
         private void GetProjectTargetList(object sender, SelectionChangedEventArgs e)
         {
             var co = (ComboBox)sender;
-            var s = co.SelectedItem.ToString();
+            var s = co.SelectedItem?.ToString();
             if (WIVM.TargetCollectionList.Contains(s))
             {
                 WIVM.IsTargetCollectionSelected = true;
@@ -85,7 +84,7 @@ namespace TFS_Admin_Tools_Front.Views
         private void GetProjectSourceWorkItemsList(object sender, SelectionChangedEventArgs e)
         {
             var co = (ComboBox)sender;
-            var s = co.SelectedItem.ToString();
+            var s = co.SelectedItem?.ToString();
             if (WIVM.SourceProjectList.Contains(s))
             {
                 WIVM.IsSourceProjectSelected = true;
@@ -98,7 +97,7 @@ namespace TFS_Admin_Tools_Front.Views
         private void GetProjectTargetWorkItemsList(object sender, SelectionChangedEventArgs e)
         {
             var co = (ComboBox)sender;
-            var s = co.SelectedItem.ToString();
+            var s = co.SelectedItem?.ToString();
             if (WIVM.TargetProjectList.Contains(s))
             {
                 WIVM.IsTargetProjectSelected = true;
@@ -110,11 +109,13 @@ namespace TFS_Admin_Tools_Front.Views
 
         /// <summary>
         /// No membership check here, unlike the collection and project handlers; the chosen type
-        /// name goes straight to the field lookup.
+        /// name goes straight to the field lookup, and a cleared selection does nothing.
         /// </summary>
         private void GetProjectSourceWorkItemFieldsList(object sender, SelectionChangedEventArgs e)
         {
             var co = (ComboBox)sender;
+            if (co.SelectedItem == null)
+                return;
             var s = co.SelectedItem.ToString();
             WIVM.GetSourceProjectWorkItemFieldList(s);
         }
@@ -122,6 +123,8 @@ namespace TFS_Admin_Tools_Front.Views
         private void GetProjectTargetWorkItemFieldsList(object sender, SelectionChangedEventArgs e)
         {
             var co = (ComboBox)sender;
+            if (co.SelectedItem == null)
+                return;
             var s = co.SelectedItem.ToString();
             WIVM.GetTargetProjectWorkItemFieldList(s);
         }
