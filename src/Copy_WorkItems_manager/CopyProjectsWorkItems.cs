@@ -31,23 +31,24 @@ namespace Copy_WorkItems_manager
             /// </summary>
             public bool Create(string url, bool cloud)
             {
+                string server = url.TrimEnd('/');
                 try
                 {
                     if (cloud)
                     {
-                        TfsRest.GetList(url.TrimEnd('/') + "/_apis/projects");
-                        Collections = new List<string> { url.TrimEnd('/').Split('/').Last() };
+                        TfsRest.GetList(server + "/_apis/projects");
+                        Collections = new List<string> { server.Split('/').Last() };
                     }
                     else
                     {
-                        Collections = TfsRest.GetList(url.TrimEnd('/') + "/_apis/projectCollections");
+                        Collections = TfsRest.GetList(server + "/_apis/projectCollections");
                     }
                 }
                 catch (Exception)
                 {
                     return false;
                 }
-                serverUrl = url.TrimEnd('/');
+                serverUrl = server;
                 isCloud = cloud;
                 return true;
             }
