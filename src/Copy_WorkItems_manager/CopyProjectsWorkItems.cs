@@ -62,12 +62,12 @@ namespace Copy_WorkItems_manager
             public List<string> WorkItems(string selectedProject)
             {
                 project = selectedProject;
-                return TfsRest.GetList(string.Format("{0}/{1}/_apis/wit/workitemtypes", collectionUrl, Uri.EscapeDataString(project)));
+                return TfsRest.GetList(TfsRest.WorkItemTypes(collectionUrl, project));
             }
 
             public List<string> WorkItemFields(string workItemType)
             {
-                Fields = TfsRest.GetList(string.Format("{0}/{1}/_apis/wit/workitemtypes/{2}/fields", collectionUrl, Uri.EscapeDataString(project), Uri.EscapeDataString(workItemType)), "referenceName");
+                Fields = TfsRest.GetList(TfsRest.WorkItemTypes(collectionUrl, project) + "/" + Uri.EscapeDataString(workItemType) + "/fields", "referenceName");
                 return Fields;
             }
         }

@@ -33,5 +33,13 @@ namespace TFS_Admin_Tools_Front.Helperss
                 throw;
             }
         }
+
+        /// <summary>
+        /// The address of a project's work item types, below which each type has its fields.
+        /// </summary>
+        public static string WorkItemTypes(string collectionUrl, string project)
+        {
+            return string.Format("{0}/{1}/_apis/wit/workitemtypes", collectionUrl, Uri.EscapeDataString(project));
+        }
     }
 }
