@@ -58,7 +58,7 @@ namespace TFS_Admin_Tools_Front.Tests
         }
 
         [Fact]
-        public void ConnectWhereNothingListensLeavesIsTfsUrlFalseAndLogsTheServerError()
+        public void AFailedConnectSetsIsTfsUrlFalseAndLogsTheServerError()
         {
             var vm = new TemplatesWIVM { TfsUrl = standIns.DeadUrl + "/DefaultCollection" };
             vm.ConnectTfs();
@@ -66,6 +66,13 @@ namespace TFS_Admin_Tools_Front.Tests
             Assert.False(vm.IsTfsUrl);
             Assert.Empty(vm.ProjectList);
             Assert.Contains("Error Conect to TFS\n" + standIns.DeadUrl + "/DefaultCollection/_apis/projects", StandIns.Log().Replace("\r", ""));
+
+            vm.TfsUrl = standIns.ServerUrl + "/DefaultCollection";
+            vm.ConnectTfs();
+            Assert.True(vm.IsTfsUrl);
+            vm.TfsUrl = standIns.ServerUrl + "/NoSuchCollection";
+            vm.ConnectTfs();
+            Assert.False(vm.IsTfsUrl);
         }
 
         [Fact]

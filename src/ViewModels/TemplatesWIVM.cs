@@ -181,8 +181,9 @@ namespace TFS_Admin_Tools_Front.ViewModels
 
 
         /// <summary>
-        /// Any exception while connecting is swallowed and only written to the debug output;
-        /// IsTfsUrl is true only when at least one project came back.
+        /// A failed connection is written to the debug output and sets IsTfsUrl false, so the page's
+        /// actions stay off until a connection succeeds; IsTfsUrl is true only when at least one
+        /// project came back.
         /// </summary>
         public void ConnectTfs()
         {
@@ -202,6 +203,7 @@ namespace TFS_Admin_Tools_Front.ViewModels
                 }
                 catch (Exception)
                 {
+                    IsTfsUrl = false;
                     Debug.WriteLine("Cant Connect to Server");
                 }
             }
