@@ -63,7 +63,7 @@ namespace TFS_Admin_Tools_Front.Helperss
                     break;
             }
 
-            var rows = message.ToString().Split('\n');
+            var rows = message.Split('\n');
             foreach (string row in rows)
             {
                 Write(row);
