@@ -35,7 +35,7 @@ namespace TFS_Admin_Tools_Front
         /// </summary>
         private void WorkIT_Click(object sender, RoutedEventArgs e)
         {
-            // An empty collection address is passed, and the constructor shown does not read it.
+            // An empty collection address is passed, and TemplateWiView's constructor does not read it.
             var WI = new TemplateWiView("");
             NavigationService.Navigate(WI);
         }
