@@ -411,26 +411,26 @@ namespace TFS_Admin_Tools_Front.ViewModels
             }
         }
 
-        public void GetSourceProjectWorkItemFieldList(string selectedField)
+        public void GetSourceProjectWorkItemFieldList(string selectedWorkItem)
         {
             SourceCollectionProjectWorkItemFieldsList.Clear();
-            if (selectedField != "")
+            if (selectedWorkItem != "")
             {
-                foreach (string fields in CopyManager.SourceCollectionProjectWorkItemFields(selectedField))
+                foreach (string field in CopyManager.SourceCollectionProjectWorkItemFields(selectedWorkItem))
                 {
-                    SourceCollectionProjectWorkItemFieldsList.Add(fields);
+                    SourceCollectionProjectWorkItemFieldsList.Add(field);
                 }
             }
         }
 
-        public void GetTargetProjectWorkItemFieldList(string selectedField)
+        public void GetTargetProjectWorkItemFieldList(string selectedWorkItem)
         {
             TargetCollectionProjectWorkItemFieldsList.Clear();
-            if (selectedField != "")
+            if (selectedWorkItem != "")
             {
-                foreach (string fields in CopyManager.TargetCollectionProjectWorkItemFields(selectedField))
+                foreach (string field in CopyManager.TargetCollectionProjectWorkItemFields(selectedWorkItem))
                 {
-                    TargetCollectionProjectWorkItemFieldsList.Add(fields);
+                    TargetCollectionProjectWorkItemFieldsList.Add(field);
                 }
             }
         }
@@ -455,15 +455,15 @@ namespace TFS_Admin_Tools_Front.ViewModels
 
             mappinFields.Clear();
             SourceCollectionProjectWorkItemFieldsLeft.Clear();
-            foreach (string fields in CopyManager.MakeGapFieldsLists(SourceCollectionProjectWorkItemFieldsSelected.ToList(), true))
+            foreach (string field in CopyManager.MakeGapFieldsLists(SourceCollectionProjectWorkItemFieldsSelected.ToList(), true))
             {
-                SourceCollectionProjectWorkItemFieldsLeft.Add(fields);
+                SourceCollectionProjectWorkItemFieldsLeft.Add(field);
             }
 
             TargetCollectionProjectWorkItemFieldsLeft.Clear();
-            foreach (string fields in CopyManager.MakeGapFieldsLists(SourceCollectionProjectWorkItemFieldsSelected.ToList(), false))
+            foreach (string field in CopyManager.MakeGapFieldsLists(SourceCollectionProjectWorkItemFieldsSelected.ToList(), false))
             {
-                TargetCollectionProjectWorkItemFieldsLeft.Add(fields);
+                TargetCollectionProjectWorkItemFieldsLeft.Add(field);
             }
         }
         public void AddWorkItemToCopy()
