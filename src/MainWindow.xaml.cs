@@ -36,14 +36,12 @@ namespace TFS_Admin_Tools_Front
         private void WorkIT_Click(object sender, RoutedEventArgs e)
         {
             // An empty collection address is passed, and TemplateWiView's constructor does not read it.
-            var WI = new TemplateWiView("");
-            NavigationService.Navigate(WI);
+            NavigationService.Navigate(new TemplateWiView(""));
         }
 
         private void CopyWI_Click(object sender, RoutedEventArgs e)
         {
-            var CopyIT = new CopyWiView();
-            NavigationService.Navigate(CopyIT);
+            NavigationService.Navigate(new CopyWiView());
         }
 
         private void CopyC_Click(object sender, RoutedEventArgs e)
